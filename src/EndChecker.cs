@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class EndChecker : MonoBehaviour
+{
+    public Collision2D endCheck;
+    public string triggerTag;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    /// <summary>
+    /// triggerTag reads Block after entering a block and Fall after leaving one.
+    /// </summary>
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.tag == "Block")
+        {
+            triggerTag = collision.tag;
+        }
+
+    }
+
+    private void OnTriggerStay2D(Collider2D collision)
+    {
+    }
+
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        if (collision.tag == "Block")
+        {
+            // Leaving any block sets Fall, even if another block still overlaps.
+            triggerTag = "Fall";
+        }
+    }
+}
