@@ -325,6 +325,12 @@ public class CarController : MonoBehaviour
             Die();
         }
 
+        if (collision.tag == "Spikes")
+        {
+            Spiked();
+            collision.GetComponent<ParticleSpike>().SpikeCast(collision.gameObject);
+        }
+
         if (collision.gameObject.tag == "zombie")
         {
             // Only zombies moving left hurt the car, by worldType + 1 (world 2 deals 3). Every

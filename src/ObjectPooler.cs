@@ -81,7 +81,7 @@ public class ObjectPooler : MonoBehaviour
             worldType += 1;
         }
        
-        player.health = PlayerPrefs.GetInt("Health", 3);
+        player.health = PlayerPrefs.GetInt("Health", 5);
         player.wheelArmor = PlayerPrefs.GetInt("Wheel", 0);
         player.fuel = PlayerPrefs.GetInt("Fuel", 350);
         // Armor is restored only if the car still has some.
