@@ -16,7 +16,7 @@ public static class Program
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
         Engine.Frame();
-        Print();
+        System.Console.WriteLine(Screen());
         string line;
         while (!Engine.quit && (line = System.Console.ReadLine()) != null)
         {
@@ -76,11 +76,6 @@ public static class Program
                 return null;
         }
         return "Unknown command '" + words[0] + "'; commands: " + commands;
-    }
-
-    static void Print()
-    {
-        System.Console.WriteLine(Screen());
     }
 
     /// <summary>

@@ -12,11 +12,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero
-        {
-            get { return new Vector2(0, 0); }
-        }
-
         public static Vector2 operator +(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x + b.x, a.y + b.y);
@@ -97,14 +92,12 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps the Euler angles it was made from, so a rotation set from it reads them back.
+    /// Keeps the Euler angles it was made from, so a rotation set from it reads them back; of its
+    /// four parts the scripts read z alone.
     /// </summary>
     public struct Quaternion
     {
-        public float x;
-        public float y;
         public float z;
-        public float w;
         public Vector3 eulerAngles;
 
         /// <summary>
@@ -116,14 +109,7 @@ namespace UnityEngine
             float cx = System.MathF.Cos(euler.x * half), sx = System.MathF.Sin(euler.x * half);
             float cy = System.MathF.Cos(euler.y * half), sy = System.MathF.Sin(euler.y * half);
             float cz = System.MathF.Cos(euler.z * half), sz = System.MathF.Sin(euler.z * half);
-            return new Quaternion
-            {
-                x = cy * sx * cz + sy * cx * sz,
-                y = sy * cx * cz - cy * sx * sz,
-                z = cy * cx * sz - sy * sx * cz,
-                w = cy * cx * cz + sy * sx * sz,
-                eulerAngles = euler
-            };
+            return new Quaternion { z = cy * cx * sz - sy * sx * cz, eulerAngles = euler };
         }
     }
 

@@ -4,7 +4,6 @@ namespace UnityEngine
 {
     public enum ForceMode2D
     {
-        Force,
         Impulse
     }
 
@@ -19,6 +18,9 @@ namespace UnityEngine
         public Vector2 velocity;
         public RigidbodyConstraints2D constraints;
 
+        /// <summary>
+        /// An impulse on a body of mass 1.
+        /// </summary>
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             velocity += force;
