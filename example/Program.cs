@@ -38,7 +38,11 @@ public static class Program
         switch (words[0])
         {
             case "frames":
-                int count = words.Length > 1 && int.TryParse(name, out int n) ? n : 1;
+                int count = 1;
+                if (words.Length > 1 && !int.TryParse(name, out count))
+                {
+                    return "Not a number of frames: '" + name + "'";
+                }
                 for (int i = 0; i < count; i++)
                 {
                     Engine.Frame();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -416,7 +417,7 @@ public class JobTests
         Find<BarellController>("Barrel").gameObject.SetActive(false);
         Touch("Player", "Spikes");
         pooler.worldType = 1;
-        pooler.objectPool[1].levelObjects = new System.Collections.Generic.List<GameObject> { block };
+        pooler.objectPool[1].levelObjects = new List<GameObject> { block };
         Touch("Player", "BlockEnd");
         Frames(58);
         Assert.Equal(-2, block.transform.position.x);
