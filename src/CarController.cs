@@ -388,12 +388,13 @@ public class CarController : MonoBehaviour
     }
     void Stabilization()
     {
-        if (transform.rotation.z >= 30)
+        float tilt = Mathf.DeltaAngle(0, transform.eulerAngles.z);
+        if (tilt >= 30)
         {
             transform.eulerAngles = new Vector3(0, 0, 30);
 
         }
-        if (transform.rotation.z < 0)
+        if (tilt < 0)
         {
             transform.eulerAngles = new Vector3(0, 0, 0);
 

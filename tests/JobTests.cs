@@ -201,6 +201,8 @@ public class JobTests
         Assert.Equal(50, car.transform.eulerAngles.z);
         Assert.Equal(new Vector2(15, 5), car.GetComponent<Rigidbody2D>().velocity);
         Assert.Equal("CarJump", Engine.PlayedState(car.GetComponent<Animator>()));
+        Engine.Frame();
+        Assert.Equal(30, car.transform.eulerAngles.z);
     }
 
     [Fact]

@@ -192,6 +192,15 @@ namespace UnityEngine
         {
             return value < 0 ? 0 : value > 1 ? 1 : value;
         }
+
+        /// <summary>
+        /// The shortest turn from current to target, in degrees from -180 to 180.
+        /// </summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = (target - current) % 360;
+            return delta > 180 ? delta - 360 : delta <= -180 ? delta + 360 : delta;
+        }
     }
 
     public static class Random
