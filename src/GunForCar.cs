@@ -35,13 +35,12 @@ public class GunForCar : MonoBehaviour {
     {
         if (car.alive)
         {
-            // The cooldown only skips the animation; PerformShoot runs on every call while the car
-            // is alive.
+            // A shot on cooldown does nothing.
             if (!shootOnCooldown)
             {
                 gunAnimator.Play("Shoot");
+                PerformShoot();
             }
-            PerformShoot();
             shootOnCooldown = true;
         }
     }

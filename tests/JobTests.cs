@@ -230,12 +230,14 @@ public class JobTests
     {
         Run();
         Zombie zombie = FirstZombie();
+        Scenes.Click("Shoot");
         Click("Shoot");
         Assert.Equal(1, zombie.health);
         Assert.True(zombie.GetComponent<Collider2D>().enabled);
         Click("Shoot");
         Assert.False(zombie.GetComponent<Collider2D>().enabled);
         Assert.Equal(1, GameUI.instance.zombiesKilled);
+        Frames(30);
         Click("Shoot");
         GameObject blast = GameObject.Find("BlastArea");
         Assert.NotNull(blast);
