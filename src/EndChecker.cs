@@ -4,6 +4,7 @@ public class EndChecker : MonoBehaviour
 {
     public Collision2D endCheck;
     public string triggerTag;
+    int blocksTouched;
 
     // Start is called before the first frame update
     void Start()
@@ -18,12 +19,13 @@ public class EndChecker : MonoBehaviour
     }
 
     /// <summary>
-    /// triggerTag reads Block after entering a block and Fall after leaving one.
+    /// triggerTag reads Block after entering a block and Fall after leaving the last one it touches.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision.tag == "Block")
         {
+            blocksTouched++;
             triggerTag = collision.tag;
         }
 
@@ -35,9 +37,8 @@ public class EndChecker : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision)
     {
-        if (collision.tag == "Block")
+        if (collision.tag == "Block" && --blocksTouched == 0)
         {
-            // Leaving any block sets Fall, even if another block still overlaps.
             triggerTag = "Fall";
         }
     }

@@ -543,12 +543,15 @@ public class JobTests
         Run();
         Touch("GroundCheck", "Ground");
         Assert.True(Find<CheckGroundZ>("GroundCheck").isOnTheGround);
-        Touch("EndChecker", "Block");
-        Assert.Equal("Block", Find<EndChecker>("EndChecker").triggerTag);
-        Touch("EndChecker", "Block", "Exit");
-        Assert.Equal("Fall", Find<EndChecker>("EndChecker").triggerTag);
         Touch("Destroyer", "zombie");
         Assert.Null(GameObject.Find(FirstZombie().gameObject.name));
+        pooler.objectPool[0].levelObjects[1].SetActive(true);
+        Touch("EndChecker", "Block00");
+        Touch("EndChecker", "Block01");
+        Touch("EndChecker", "Block00", "Exit");
+        Assert.Equal("Block", Find<EndChecker>("EndChecker").triggerTag);
+        Touch("EndChecker", "Block01", "Exit");
+        Assert.Equal("Fall", Find<EndChecker>("EndChecker").triggerTag);
         Touch("CarGroundExplos", "Player");
         Assert.Null(GameObject.Find("Player"));
     }
