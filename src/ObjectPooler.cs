@@ -93,8 +93,8 @@ public class ObjectPooler : MonoBehaviour
         player.SetBars();
         // Speed is 1.025 at world 1 and 1.05 at world 2.
         player.carSpeed = 1 + worldType * 0.025f;
-        player.WheelBar.value = player.carSpeed - 0.6f;
         player.WheelBar.maxValue = player.carSpeed - 0.6f;
+        player.WheelBar.value = player.carSpeed - 0.6f;
     }
 
     void Update()
@@ -173,9 +173,8 @@ public class ObjectPooler : MonoBehaviour
                 Debug.Log("Activated");
                 // New blocks go just past the last block's mesh width plus a random gap.
                 temp.transform.position = new Vector3(lastBlockPosition.x + lastBlock.GetComponent<LevelGenerator>().mesh.bounds.size.x + randomDistXToLastBlock, randomDistYToLastBlock, 84.68f);
-                // A float range almost never returns exactly 1, so the else branch is the one that
-                // nearly always runs.
-                if (Random.Range(0f, 2f) == 1)
+                // The int range gives 0 or 1, so each placement runs half the time.
+                if (Random.Range(0, 2) == 1)
                 {
                     DropCoin(new Vector3(lastBlockPosition.x + lastBlock.GetComponent<LevelGenerator>().mesh.bounds.size.x, -1.8f, 84.68f));
                     lastBlock = temp;

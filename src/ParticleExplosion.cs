@@ -17,8 +17,14 @@ public class ParticleExplosion : MonoBehaviour {
     {
         exp.Play();
         audio.Play();
-        // Only one barrel is held; a second blast within 0.21 s replaces it before the first is
-        // reset.
+        // Only one barrel is held, so a barrel still waiting is hidden and reset before the next.
+        if (IsInvoking("ResetBarell"))
+        {
+            CancelInvoke("DestroyBarrel");
+            CancelInvoke("ResetBarell");
+            DestroyBarrel();
+            ResetBarell();
+        }
         tempBarrel = barell;
         // The hide runs at 0.2 s and the reset at 0.21 s, so the position and collider are
         // restored after hiding.

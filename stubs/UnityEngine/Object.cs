@@ -234,6 +234,11 @@ namespace UnityEngine
             Engine.timers.RemoveAll(t => t.owner == this && t.method == methodName);
         }
 
+        public bool IsInvoking(string methodName)
+        {
+            return Engine.timers.Exists(t => t.owner == this && t.method == methodName);
+        }
+
         /// <summary>
         /// Runs the coroutine to its first yield now; the frames run the rest.
         /// </summary>
