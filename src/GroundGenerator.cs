@@ -56,9 +56,9 @@ public class GroundGenerator : MonoBehaviour
         // Child 0 must exist; it gets its own collider, rotated 90° about x to match the mesh
         // lying in the XZ plane.
         BoxCollider2D leftCheck = transform.GetChild(0).gameObject.AddComponent<BoxCollider2D>();
-        transform.GetChild(0).transform.localRotation = Quaternion.Euler(new Vector3(90, 0, 0));
+        transform.GetChild(0).localRotation = Quaternion.Euler(new Vector3(90, 0, 0));
 
-        leftCheck.size = new Vector2(cellSize * 0.33333f, cellSize * (gridSizeY) - 0.1f);
+        leftCheck.size = new Vector2(cellSize * 0.33333f, cellSize * gridSizeY - 0.1f);
         // The collider sits on the mesh's own rotated frame, so its height and offset are scaled
         // by 8325000 to give a usable size there.
         collider.size = new Vector2(mesh.bounds.size.x - 0.45f * cellSize, cellSize * 8325000 * 0.33333f);
@@ -88,11 +88,9 @@ public class GroundGenerator : MonoBehaviour
                 SetTile(x, y);
 
                 float tileTextureX = tilePercent * tilePositionX;
-                float tilextureXX = tilePercent * (tilePositionX + 1);
-                // This local hides the field of the same name; the field is read through
-                // this.tilePositionY.
-                float tilePositionY = tilePercent * this.tilePositionY;
-                float tileTextureYY = tilePercent * (this.tilePositionY + 1);
+                float tileTextureXX = tilePercent * (tilePositionX + 1);
+                float tileTextureY = tilePercent * tilePositionY;
+                float tileTextureYY = tilePercent * (tilePositionY + 1);
 
                 vertices[verticesIndex] = new Vector3(-halfCellSize, 0, -halfCellSize) + cellPos + gridOffset;
                 vertices[verticesIndex + 1] = new Vector3(-halfCellSize, 0, halfCellSize) + cellPos + gridOffset;
@@ -107,10 +105,10 @@ public class GroundGenerator : MonoBehaviour
                 triangles[trianglesIndex + 4] = verticesIndex + 1;
                 triangles[trianglesIndex + 5] = verticesIndex + 3;
 
-                uv[verticesIndex] = new Vector2(tileTextureX, tilePositionY);
-                uv[verticesIndex + 1] = new Vector2(tilextureXX, tilePositionY);
+                uv[verticesIndex] = new Vector2(tileTextureX, tileTextureY);
+                uv[verticesIndex + 1] = new Vector2(tileTextureXX, tileTextureY);
                 uv[verticesIndex + 2] = new Vector2(tileTextureX, tileTextureYY);
-                uv[verticesIndex + 3] = new Vector2(tilextureXX, tileTextureYY);
+                uv[verticesIndex + 3] = new Vector2(tileTextureXX, tileTextureYY);
 
                 verticesIndex += 4;
                 trianglesIndex += 6;
