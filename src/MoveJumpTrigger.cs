@@ -20,7 +20,7 @@ public class MoveJumpTrigger : MonoBehaviour
     {
         bufferVector = carTransform.position;
         // Any car height is ignored; only x and z follow the car.
-        bufferVector.y = bufferVector.y = -0.515f;
+        bufferVector.y = -0.515f;
         transform.position = bufferVector;
     }
 }

@@ -121,7 +121,7 @@ public class ObjectPooler : MonoBehaviour
                 }
             }
         }
-        GameObject temp = Instantiate(coinPref) as GameObject;
+        GameObject temp = Instantiate(coinPref);
         AddCoin(temp);
         return temp;
     }
